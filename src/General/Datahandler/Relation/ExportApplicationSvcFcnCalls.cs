@@ -6,7 +6,6 @@ using TorneTec.Hbc.Data;
 using TorneTec.Hbc.Data.Helpers.RelationAccessor;
 using TorneTec.Hbc.Data.Management;
 using TorneTec.Hbc.Services.Core.Datahandler.Kernel.Helpers;
-using TorneTec.Hbc.Utilities.Tracing;
 
 
 namespace torneTec.EIF.Datahandler.Exporter.Base.Relation

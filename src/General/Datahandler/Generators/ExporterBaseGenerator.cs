@@ -91,9 +91,9 @@ namespace torneTec.EIF.Datahandler.Exporter.Base.Generators
                 {
                     basetobeusedflags.Add("torneTec_EIF_Nameable", rExporter);
                     // create relation accessor
-                    var nameableGenerator = dataManagement.DataAspect.GetRelationAccessor("torneTec_EIF_Nameable", basetobeusedflags, "base", flags);
+                    var nameableAccessor = dataManagement.DataAspect.GetRelationAccessor("torneTec_EIF_Nameable", basetobeusedflags, "base", flags);
                     // Retrieve the only element in the root of newly created traversal
-                    var connectTo =nameableGenerator.TopNodes.FirstOrDefault();
+                    var connectTo =nameableAccessor.TopNodes.FirstOrDefault();
                     if(connectTo!=null) 
                         iRel.Add(rObject, connectTo, null);
                 }
